@@ -46,23 +46,23 @@ namespace SecureAppBrowser
                 string strBIOSSerialNumber = string.Empty;
 
                 string CPU_ID = OS_Product_SKU_ID;
-                CPU_ID += GetIndentifier("Win32_Processor", "ProcessorId");
-                CPU_ID += GetIndentifier("Win32_Processor", "Name");
-                CPU_ID += GetIndentifier("Win32_Processor", "Manufacturer");
-                CPU_ID += GetIndentifier("Win32_Processor", "MaxClockSpeed");
-                CPU_ID += GetIndentifier("Win32_Processor", "Caption");
+                CPU_ID += GetIdentifier("Win32_Processor", "ProcessorId");
+                CPU_ID += GetIdentifier("Win32_Processor", "Name");
+                CPU_ID += GetIdentifier("Win32_Processor", "Manufacturer");
+                CPU_ID += GetIdentifier("Win32_Processor", "MaxClockSpeed");
+                CPU_ID += GetIdentifier("Win32_Processor", "Caption");
 
-                strMotherBoardSerialNumber += GetIndentifier("Win32_BaseBoard", "SerialNumber");
-                strMotherBoardSerialNumber += GetIndentifier("Win32_BaseBoard", "Name");
-                strMotherBoardSerialNumber += GetIndentifier("Win32_BaseBoard", "Manufacturer");
-                strMotherBoardSerialNumber += GetIndentifier("Win32_BaseBoard", "Product");
-                strMotherBoardSerialNumber += GetIndentifier("Win32_BaseBoard", "Caption");
+                strMotherBoardSerialNumber += GetIdentifier("Win32_BaseBoard", "SerialNumber");
+                strMotherBoardSerialNumber += GetIdentifier("Win32_BaseBoard", "Name");
+                strMotherBoardSerialNumber += GetIdentifier("Win32_BaseBoard", "Manufacturer");
+                strMotherBoardSerialNumber += GetIdentifier("Win32_BaseBoard", "Product");
+                strMotherBoardSerialNumber += GetIdentifier("Win32_BaseBoard", "Caption");
 
-                strBIOSSerialNumber += GetIndentifier("Win32_BIOS", "SerialNumber");
-                strBIOSSerialNumber += GetIndentifier("Win32_BIOS", "Name");
-                strBIOSSerialNumber += GetIndentifier("Win32_BIOS", "Manufacturer");
-                strBIOSSerialNumber += GetIndentifier("Win32_BIOS", "ReleaseDate");
-                strBIOSSerialNumber += GetIndentifier("Win32_BIOS", "Caption");
+                strBIOSSerialNumber += GetIdentifier("Win32_BIOS", "SerialNumber");
+                strBIOSSerialNumber += GetIdentifier("Win32_BIOS", "Name");
+                strBIOSSerialNumber += GetIdentifier("Win32_BIOS", "Manufacturer");
+                strBIOSSerialNumber += GetIdentifier("Win32_BIOS", "ReleaseDate");
+                strBIOSSerialNumber += GetIdentifier("Win32_BIOS", "Caption");
 
                 // A property that cannot be read adds nothing. The hash therefore covers whatever
                 // subset could be read.
@@ -136,12 +136,12 @@ namespace SecureAppBrowser
             return s;
         }
 
-        private string GetIndentifier(string wmiClass, string wmiProperty, string wmiMustBeTrue)
+        private string GetIdentifier(string wmiClass, string wmiProperty, string wmiMustBeTrue)
         {
             string result = string.Empty;
-            using (ManagementClass mng_mboard = new ManagementClass(wmiClass))
+            using (ManagementClass managementClass = new ManagementClass(wmiClass))
             {
-                foreach (ManagementObject mo_current in mng_mboard.GetInstances())
+                foreach (ManagementObject mo_current in managementClass.GetInstances())
                 {
                     if (mo_current[wmiMustBeTrue].ToString() == "True")
                     {
@@ -165,12 +165,12 @@ namespace SecureAppBrowser
         /// throws inside the try and moves on to the next instance. Returns an empty string if no
         /// instance yields a value.
         /// </summary>
-        private string GetIndentifier(string wmiClass, string wmiProperty)
+        private string GetIdentifier(string wmiClass, string wmiProperty)
         {
             string result = string.Empty;
-            using (ManagementClass mng_mboard = new ManagementClass(wmiClass))
+            using (ManagementClass managementClass = new ManagementClass(wmiClass))
             {
-                foreach (ManagementObject mo_current in mng_mboard.GetInstances())
+                foreach (ManagementObject mo_current in managementClass.GetInstances())
                 {
                     if (result == string.Empty)
                     {
