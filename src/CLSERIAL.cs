@@ -41,11 +41,10 @@ namespace SecureAppBrowser
             try
             {
                 string sInput = string.Empty;
-                string OS_Product_SKU_ID = string.Empty;
                 string strMotherBoardSerialNumber = string.Empty;
                 string strBIOSSerialNumber = string.Empty;
 
-                string CPU_ID = OS_Product_SKU_ID;
+                string CPU_ID = string.Empty;
                 CPU_ID += GetIdentifier("Win32_Processor", "ProcessorId");
                 CPU_ID += GetIdentifier("Win32_Processor", "Name");
                 CPU_ID += GetIdentifier("Win32_Processor", "Manufacturer");
@@ -100,8 +99,7 @@ namespace SecureAppBrowser
             string h = string.Empty;
             for (int i = 0; i <= bt.Length - 1; i++)
             {
-                byte b = bt[i];
-                int n = b;
+                int n = bt[i];
                 int n1 = n & 15;
                 // The high nibble is written first and the low nibble second.
                 int n2 = n >> 4 & 15;
