@@ -145,11 +145,6 @@ namespace SecureAppBrowser
     /// </summary>
     private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-      Exception exThisException = null;
-      if (e.ExceptionObject != null)
-      {
-        exThisException = e.ExceptionObject as Exception;
-      }
       try
       {
         Application.Exit();
